@@ -599,12 +599,13 @@ namespace GeneticTraveller
 					//Setze momentane Codeposition auf den Wert an übernächster Position.
 					code[currIndex] = code[code[currIndex]];
 					//Zwischenspeicher für letzten zu tauschenden Indexwert
-					int tmp2 = code[code[code[currIndex]]];
+					int tmp2 = code[code[currIndex]];
 					//Der übersprungene Kreis wird hinter dem nächsten Kreis wieder eingehängt.
-					code[code[code[currIndex]]] = tmp;
+					code[code[currIndex]] = tmp;
 					//Der eingehängte Kreis zeigt auf den bisherigen Nachfolger.
 					code[tmp] = tmp2;
-					// This resets only the cached path length.
+					// Both caches are marked stale, so Fitness and Strecke follow the new path.
+					fitnessBerechnet = false;
 					streckeBerechnet = false;
 				}
 				//Fahre mit dem nächsten Kreis fort
@@ -661,6 +662,12 @@ namespace GeneticTraveller
 					}
 					//Solange der Code an Stelle des momentanen Chromosomencodes Indexes nicht null ist, mache weiter.
 					while(index != 0);
+					// Exchanging the two circles' own successors as well moves each circle into the
+					// other's place, so the path stays one closed round trip.
+					int tmp = neuCode[sprung1];
+					neuCode[sprung1] = neuCode[sprung2];
+					neuCode[sprung2] = tmp;
+					code = neuCode;
 					// Both caches are marked stale, so Fitness and Strecke are recomputed on their
 					// next read.
 					fitnessBerechnet = false;
