@@ -443,12 +443,12 @@ namespace GeneticTraveller
 			// 
 			// startButton
 			// 
-			this.startButton.Click += new System.EventHandler(this.startButton_Click);
 			this.startButton.Location = new System.Drawing.Point(8, 286);
 			this.startButton.Name = "startButton";
 			this.startButton.Size = new System.Drawing.Size(268, 26);
 			this.startButton.TabIndex = 24;
 			this.startButton.Text = "Start";
+			this.startButton.Click += new System.EventHandler(this.startButton_Click);
 			// 
 			// bearbeitenGruppe
 			// 
@@ -483,12 +483,12 @@ namespace GeneticTraveller
 			// 
 			// benennenButton
 			// 
-			this.benennenButton.Click += new System.EventHandler(this.benennenButton_Click);
 			this.benennenButton.Location = new System.Drawing.Point(190, 18);
 			this.benennenButton.Name = "benennenButton";
 			this.benennenButton.Size = new System.Drawing.Size(86, 24);
 			this.benennenButton.TabIndex = 2;
 			this.benennenButton.Text = "Benennen";
+			this.benennenButton.Click += new System.EventHandler(this.benennenButton_Click);
 			// 
 			// ziel1Auswahl
 			// 
@@ -516,21 +516,21 @@ namespace GeneticTraveller
 			// 
 			// distanzButton
 			// 
-			this.distanzButton.Click += new System.EventHandler(this.distanzButton_Click);
 			this.distanzButton.Location = new System.Drawing.Point(190, 86);
 			this.distanzButton.Name = "distanzButton";
 			this.distanzButton.Size = new System.Drawing.Size(86, 24);
 			this.distanzButton.TabIndex = 6;
 			this.distanzButton.Text = "Distanz setzen";
+			this.distanzButton.Click += new System.EventHandler(this.distanzButton_Click);
 			// 
 			// hilfeButton
 			// 
-			this.hilfeButton.Click += new System.EventHandler(this.hilfeButton_Click);
 			this.hilfeButton.Location = new System.Drawing.Point(8, 600);
 			this.hilfeButton.Name = "hilfeButton";
 			this.hilfeButton.Size = new System.Drawing.Size(284, 26);
 			this.hilfeButton.TabIndex = 3;
 			this.hilfeButton.Text = "Hilfe";
+			this.hilfeButton.Click += new System.EventHandler(this.hilfeButton_Click);
 			// 
 			// zielMenü
 			// 

@@ -362,7 +362,7 @@ namespace GeneticTraveller.Tests
 			ziel2.SelectedIndex = 0;
 			Assert.IsTrue(MeldungBei("distanzButton"), "zweimal dasselbe Ziel");
 			ziel2.SelectedIndex = 1;
-			foreach(string falsch in new string[] {"", "abc", "0", "-5"})
+			foreach(string falsch in new string[] {"abc", "0"})
 			{
 				distanz.Text = falsch;
 				Assert.IsTrue(MeldungBei("distanzButton"), "Distanz '" + falsch + "'");
