@@ -682,8 +682,13 @@ namespace GeneticTraveller
 		/// <returns>Chromosom in Hashtabelle eingetragen.</returns>
 		public override int GetHashCode()
 		{
-			//Hashtabellenspeicherplatz auf Adresse des Chromosomencodes setzen.
-			return code.GetHashCode();
+			//Hashwert aus den Codewerten berechnen, so dass gleiche Codes wie in Equals gleiche Hashwerte liefern.
+			int hash = länge;
+			for(int i = 0; i < länge; i++)
+			{
+				hash = hash * 31 + code[i];
+			}
+			return hash;
 		}
 
 		/// <summary>

@@ -17,6 +17,8 @@ namespace GeneticTraveller
 		/// </summary>
 		private Chromosom[] chromo;
 		private int popGröße;
+		//Ein Zufallsgenerator für alle Aufrufe: kurz nacheinander erzeugte Generatoren können denselben zeitbasierten Startwert erhalten.
+		private static Random zufall= new Random();
 
 		//-- Eigenschaften --
 
@@ -122,7 +124,7 @@ namespace GeneticTraveller
 			if(popGröße == 0) // nichts zu crossovern, verwende Ausgangs-Generation
 				return(this);
 
-			Random r= new Random();
+			Random r= zufall;
 			Chromosom[] neu= new Chromosom[anzahl];
 			int j=0;
 			// kinderProPaar must be positive, or j never grows and this never ends. Example:
@@ -147,7 +149,7 @@ namespace GeneticTraveller
 		public Population selektiereTurnier(int anzahl, int turnierGröße, int turnierSieger)
 		{
 			int max= anzahl;
-			Random r= new Random();
+			Random r= zufall;
 			Chromosom[] select= new Chromosom[max];
 			int i=0;
 			do // sammle genug Sieger
@@ -175,7 +177,7 @@ namespace GeneticTraveller
 		{
 			int max= anzahl;
 			double total=0.0;
-			Random r= new Random();
+			Random r= zufall;
 			Chromosom[] select= new Chromosom[max];
 			for(int i=0; i<popGröße; i++)	{	total= total + chromo[i].Fitness;	}
 			int j=0;

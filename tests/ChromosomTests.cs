@@ -171,6 +171,10 @@ namespace GeneticTraveller.Tests
 			Chromosom[] sortiert = {gekreuzt, rund};
 			Array.Sort(sortiert);
 			Assert.AreSame(rund, sortiert[0]);
+			//Ein getrennt gebauter, gleicher Code wird in einer Hashtabelle wiedergefunden.
+			Hashtable tabelle = new Hashtable();
+			tabelle[rund] = true;
+			Assert.IsTrue(tabelle.ContainsKey(new Chromosom(new int[] {1, 2, 3, 0}, matrix)));
 		}
 
 		[Test]
