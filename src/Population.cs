@@ -1,5 +1,4 @@
-using System
- ;
+using System;
 using System.Collections;
 using System.Windows.Forms;
 using GeneticTraveller;
@@ -124,7 +123,6 @@ namespace GeneticTraveller
 			if(popGröße == 0) // nichts zu crossovern, verwende Ausgangs-Generation
 				return(this);
 
-			Random r= zufall;
 			Chromosom[] neu= new Chromosom[anzahl];
 			int j=0;
 			// kinderProPaar must be positive, or j never grows and this never ends. Example:
@@ -132,15 +130,15 @@ namespace GeneticTraveller
 			// child to reach 10.
 			while(j+kinderProPaar < anzahl)
 			{
-				Chromosom chromo1= chromo[r.Next(popGröße)];
-				Chromosom chromo2= chromo[r.Next(popGröße)]; 
+				Chromosom chromo1= chromo[zufall.Next(popGröße)];
+				Chromosom chromo2= chromo[zufall.Next(popGröße)]; 
 				Chromosom[] kinder= Chromosom.crossover(chromo1, chromo2, kinderProPaar, verwendeDistanzHeuristik);
 				for(int k=0; k<kinderProPaar;k++)	{	neu[j++]= kinder[k];	}
 			}
 			while(j<anzahl)
 			{
-				Chromosom chromo1= chromo[r.Next(popGröße)];
-				Chromosom chromo2= chromo[r.Next(popGröße)]; 
+				Chromosom chromo1= chromo[zufall.Next(popGröße)];
+				Chromosom chromo2= chromo[zufall.Next(popGröße)]; 
 				neu[j++]= Chromosom.crossover(chromo1, chromo2, 1, verwendeDistanzHeuristik)[0];
 			}
 			return(new Population(neu));
@@ -149,13 +147,12 @@ namespace GeneticTraveller
 		public Population selektiereTurnier(int anzahl, int turnierGröße, int turnierSieger)
 		{
 			int max= anzahl;
-			Random r= zufall;
 			Chromosom[] select= new Chromosom[max];
 			int i=0;
 			do // sammle genug Sieger
 			{
 				Chromosom[] start= new Chromosom[turnierGröße];
-				for(int j=0; j<turnierGröße; j++)	{	start[j] = chromo[r.Next(popGröße)];	}
+				for(int j=0; j<turnierGröße; j++)	{	start[j] = chromo[zufall.Next(popGröße)];	}
 				Population Gruppe= new Population(start);
 				// turnierSieger must not exceed turnierGröße, since selektiereLinear copies that
 				// many from the group.
@@ -177,7 +174,6 @@ namespace GeneticTraveller
 		{
 			int max= anzahl;
 			double total=0.0;
-			Random r= zufall;
 			Chromosom[] select= new Chromosom[max];
 			for(int i=0; i<popGröße; i++)	{	total= total + chromo[i].Fitness;	}
 			int j=0;
@@ -185,8 +181,8 @@ namespace GeneticTraveller
 			// accepted and the loop never ends.
 			while(j<max)
 			{
-				int k= r.Next(popGröße);
-				double zufzahl= r.NextDouble();
+				int k= zufall.Next(popGröße);
+				double zufzahl= zufall.NextDouble();
 				if(zufzahl < chromo[k].Fitness/total)
 				{
 					select[j++]= chromo[k];
