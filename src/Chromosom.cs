@@ -112,7 +112,7 @@ namespace GeneticTraveller
 			this.code = code;
 			this.distanzMatrix = distanzMatrix;
 			//Zufallsgenerator instanziieren falls noch nicht geschehen
-			if((zufall == null))
+			if(zufall == null)
 			{
 				// The generator is static and shared by all instances, so every random draw in the
 				// class comes from one sequence.
@@ -132,7 +132,7 @@ namespace GeneticTraveller
 			//Distanzmatrix auf Instanzvariable kopieren
 			this.distanzMatrix = distanzMatrix;
 			//Zufallsgenerator instanziieren falls noch nicht geschehen
-			if((zufall == null))
+			if(zufall == null)
 			{
 				zufall = new Random();
 			}
@@ -168,11 +168,11 @@ namespace GeneticTraveller
 				if(nochVerwendbareZahlen.Count > 0)
 				{
 					//Zufällig einen Index in dem verwendbaren Zahlen Array auswählen, welcher nicht die Länge übersteigt.
-					int index2 = zufall.Next(nochVerwendbareZahlen.Count);
+					int zufallsIndex = zufall.Next(nochVerwendbareZahlen.Count);
 					//Verwendbare Zahl der Reihen an aktueller Stelle eintragen.
-					code[index] = (int)nochVerwendbareZahlen[index2];
+					code[index] = (int)nochVerwendbareZahlen[zufallsIndex];
 					//Diese Zahl nicht nochmal verwenden.
-					nochVerwendbareZahlen.RemoveAt(index2);
+					nochVerwendbareZahlen.RemoveAt(zufallsIndex);
 					//Wert an index gibt die Reihenfolge der einzufügenden Kreise an.
 					index = code[index];
 				}
@@ -227,14 +227,14 @@ namespace GeneticTraveller
 			//Fitnesswert des Moduls in Variable zwischenspeichern.
 			double thisFitness = this.Fitness;
 			//Falls die eigene Fitness grösser als die des Vergleichsobjektes ist, -1 zurückgeben.
-			if((otherFitness < thisFitness))
+			if(otherFitness < thisFitness)
 			{
 				// A higher fitness sorts first, so sorting a population puts the shortest paths at
 				// the front.
 				return -1;
 			}
 			//Falls Fitness gleich der des Vergleichsobjektes ist, 0 zurückgeben.
-			if((otherFitness == thisFitness))
+			if(otherFitness == thisFitness)
 			{
 				return 0;
 			}
@@ -611,7 +611,7 @@ namespace GeneticTraveller
 				//Fahre mit dem nächsten Kreis fort
 				currIndex = code[currIndex];
 			}
-			while(!(currIndex == 0));
+			while(currIndex != 0);
 		}
 
 		/// <summary>
